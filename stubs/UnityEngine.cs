@@ -94,9 +94,8 @@ namespace UnityEngine {
 		// An argument that names an object passes its component of the parameter's type.
 		internal object Call(string method, string argument = null) {
 			var m = GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			var o = GameObject.Find(argument);
-			return m?.Invoke(this, m.GetParameters().Select(p => o == null ? Convert.ChangeType(argument, p.ParameterType, CultureInfo.InvariantCulture)
-				: o.components.First(p.ParameterType.IsInstanceOfType)).ToArray());
+			return m?.Invoke(this, m.GetParameters().Select(p => GameObject.Find(argument)?.components.First(p.ParameterType.IsInstanceOfType)
+				?? Convert.ChangeType(argument, p.ParameterType, CultureInfo.InvariantCulture)).ToArray());
 		}
 
 		// The host's frame, in scaled time.
