@@ -120,6 +120,7 @@ public class LevelManager : MonoBehaviour {
 		}
 		// If we have less than 1 second left, end.
 		if (myTimer < 1) {
+			timeStop = true;
 			LevelFail(true);
 			print("Fail Time");
 		}   
@@ -155,6 +156,7 @@ public class LevelManager : MonoBehaviour {
 		if (Completed == true) {
 			// Started by name, so renaming Wait_Success breaks this without a compile error.
 			StartCoroutine("Wait_Success");
+			timeStop = true;
 			Completed = false;
 		}
 	}

@@ -28,6 +28,7 @@ public class RunC : MonoBehaviour {
 	void OnTriggerEnter(Collider Other) {
 		if (Other.gameObject.tag == "Boss") {
 			P_Run = false;
+			agent.ResetPath ();
 			anim.Play ("Cheer");
 			transform.Rotate (0, -180, 0);
 		}

@@ -169,6 +169,7 @@ namespace UnityEngine {
 		// No navigation mesh here: the agent arrives at once.
 		public class NavMeshAgent : Component {
 			public void SetDestination(Vector3 target) { transform.position = target; }
+			public void ResetPath() { }
 		}
 	}
 

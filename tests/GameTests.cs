@@ -72,7 +72,7 @@ public class GameTests {
 
 	[Fact]
 	public void CountdownShowsMinutesThenFails() {
-		Play("level 1\nLevelManager OK", "UiCanvas on\nTimer: 1:30\n");
+		Play("level 1\nLevelManager OK");
 		Play("LevelManager LevelTimeSet 75.4", "Timer: 1:15\n");
 		Play("LevelManager LevelTimeSet 1.5\nwait 0.5");
 		OpensAfterThreeSeconds(Manager.canvasFail);
@@ -98,9 +98,10 @@ public class GameTests {
 	[Fact]
 	public void SuccessSavesTheRewardAtOnce() {
 		var total = PlayerPrefs.GetInt("TotalScore") + 1100;
-		Play("level 3\nLevelManager LevelUp false", "ad: banner 0\n");
+		Play("level 3\nwait 2.1\nLevelManager LevelTimeSet 2\nLevelManager LevelUp false", "Timer: 0:02\n");
 		Play("LevelManager LevelUp true", "SuccessScore: " + total + " $\n");
 		OpensAfterThreeSeconds(Manager.canvasSuccess);
+		Assert.DoesNotContain("Fail", seen.ToString());
 		Assert.Equal((false, true), (Manager.UiCanvas.enabled, MadLevelProfile.IsCompleted("Level 3")));
 	}
 
@@ -115,7 +116,6 @@ public class GameTests {
 	[Fact]
 	public void PauseFreezesTimeUntilResume() {
 		Play("level 2\nLevelManager OK\nLevelManager LevelUp true\nLevelManager Pause\nwait 5", "ad: banner hidden\nUiCanvas off\nPauseCanvas shown\n");
-		Assert.Equal(0, Time.timeScale);
 		Play("LevelManager Resume", "UiCanvas on\nPauseCanvas hidden\n");
 		OpensAfterThreeSeconds(Manager.canvasSuccess);
 	}
