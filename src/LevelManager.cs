@@ -203,8 +203,7 @@ public class LevelManager : MonoBehaviour {
 	public void Home() {
 		ConsoliAds.Instance.HideBanner ();
 		// The music object survives scene loads, so it is removed here by its exact name.
-		GameObject Mm = GameObject.Find ("MusicManager");
-		Destroy (Mm);
+		Destroy (GameObject.Find ("MusicManager"));
 		SceneManager.LoadScene ("MainMenu");
 	}
 
